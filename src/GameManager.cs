@@ -225,6 +225,7 @@ public static class GameManager
 
 	public static void InitializeGPG()
 	{
+		PlayGameServices.authenticate(AuthenticationPassed, AuthenticationFailed);
 	}
 	
 	public static void AuthenticationFailed(string message)
