@@ -135,7 +135,7 @@ public class Engine : MonoBehaviour
     {
         // Crossfade weights across the bracket: at rpmRat 0.6 between 0.5 and 0.7 each side gets
         // (0.1 / 0.2) * 0.5 = 0.25.
-        lower.volume = ((rpmRat - lowerClipRatio) / (higherClipRatio - lowerClipRatio)) * volumeAdjustment;
-        higher.volume = ((higherClipRatio - rpmRat) / (higherClipRatio - lowerClipRatio)) * volumeAdjustment;
+        lower.volume = ((higherClipRatio - rpmRat) / (higherClipRatio - lowerClipRatio)) * volumeAdjustment;
+        higher.volume = ((rpmRat - lowerClipRatio) / (higherClipRatio - lowerClipRatio)) * volumeAdjustment;
     }
 }

@@ -84,6 +84,7 @@ public class Engine1 : MonoBehaviour
                 {
                     source2.PlayOneShot(sounds[0].clip, highRatioVolume);
                 }
+                high = null;
             }
             else if (rpm >= sounds[sounds.Length-1].rpm)
             {
@@ -94,6 +95,8 @@ public class Engine1 : MonoBehaviour
                 source1.Stop();
                 source2.Stop();
                 source1.PlayOneShot(sounds[sounds.Length-1].clip, lowRatioVolume);
+                low = null;
+                high = null;
             }
             else
             {
@@ -120,13 +123,13 @@ public class Engine1 : MonoBehaviour
                         source2.volume = highRatioVolume;
                         source2.pitch = highRatioPitch;
 
-                        if ( ! sounds[i].clip.Equals(low))
+                        if ( ! sounds[i].Equals(low))
                         {
                             source1.Stop();
                             source1.PlayOneShot(sounds[i].clip);
                         }
 
-                        if ( ! sounds[i+1].clip.Equals(high))
+                        if ( ! sounds[i+1].Equals(high))
                         {
                             source2.Stop();
                             source2.PlayOneShot(sounds[i+1].clip);
