@@ -31,14 +31,14 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             now += deltaTime;
             frame++;
-            foreach (AudioSource source in Components<AudioSource>())
+            foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>())
             {
                 if (source.isPlaying)
                 {
                     source.time += deltaTime;
                 }
             }
-            foreach (MonoBehaviour behaviour in Components<MonoBehaviour>())
+            foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>())
             {
                 if (!behaviour.started)
                 {
@@ -46,7 +46,7 @@ namespace UnityEngine
                     behaviour.Message("Start", null);
                 }
             }
-            foreach (MonoBehaviour behaviour in Components<MonoBehaviour>())
+            foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>())
             {
                 behaviour.Message("Update", null);
             }
@@ -97,22 +97,6 @@ namespace UnityEngine
             routine.frame = frame;
             routine.resumeAt = now + (wait != null ? wait.seconds : 0f);
             return true;
-        }
-
-        private static List<T> Components<T>()
-        {
-            List<T> found = new List<T>();
-            foreach (GameObject gameObject in GameObject.live.ToArray())
-            {
-                foreach (Component component in gameObject.components)
-                {
-                    if (component is T item)
-                    {
-                        found.Add(item);
-                    }
-                }
-            }
-            return found;
         }
     }
 

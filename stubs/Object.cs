@@ -22,15 +22,27 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
+            T[] found = FindObjectsOfType<T>();
+            return found.Length > 0 ? found[0] : null;
+        }
+
+        /// <summary>
+        /// Every component of the type on the live objects.
+        /// </summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> found = new List<T>();
             foreach (GameObject gameObject in GameObject.live)
             {
-                T found = gameObject.GetComponent<T>();
-                if (found != null)
+                foreach (Component component in gameObject.components)
                 {
-                    return found;
+                    if (component is T item)
+                    {
+                        found.Add(item);
+                    }
                 }
             }
-            return null;
+            return found.ToArray();
         }
 
         /// <summary>

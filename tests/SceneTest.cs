@@ -11,7 +11,7 @@ using Xunit;
 /// </summary>
 public abstract class SceneTest : IDisposable
 {
-    public void Dispose()
+    public virtual void Dispose()
     {
         EngineLoop.Unload();
         PlayerPrefs.DeleteAll();
