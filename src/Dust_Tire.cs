@@ -280,9 +280,8 @@ public class Dust_Tire : MonoBehaviour
             if (Vector3.Dot(col.relativeVelocity.normalized, col.contacts[0].normal) > 0.75f)
             {
                 damage++;
-                // The first qualifying hit is tolerated; the second and every later one calls
-                // GiveFlat again.
-                if (damage > 1)
+                // The first qualifying hit is tolerated; the second gives the flat, once.
+                if (damage > 1 && !hasFlat)
                 {
                     GiveFlat();
                     flatSound.Play();
@@ -362,6 +361,7 @@ public class Dust_Tire : MonoBehaviour
         tireModels.normal.SetActive(false);
         tireModels.flat.SetActive(true);
         flatSound.Play();
+        hasFlat = true;
 
         EventManager.FireDamage(15);
     }

@@ -92,10 +92,13 @@ public class Engine1 : MonoBehaviour
                 lowRatioVolume = 1f * volumeMultiplier;
                 lowRatioPitch = rpm / sounds[sounds.Length-1].rpm;
                 source1.pitch = lowRatioPitch;
-                source1.Stop();
-                source2.Stop();
-                source1.PlayOneShot(sounds[sounds.Length-1].clip, lowRatioVolume);
-                low = null;
+                if ( ! sounds[sounds.Length-1].Equals(low))
+                {
+                    source1.Stop();
+                    source2.Stop();
+                    source1.PlayOneShot(sounds[sounds.Length-1].clip, lowRatioVolume);
+                }
+                low = sounds[sounds.Length-1];
                 high = null;
             }
             else

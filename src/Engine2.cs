@@ -119,7 +119,7 @@ public class Engine2 : MonoBehaviour
                             lowRatioPitch = pitchCurve.Evaluate(lowRpmDiff / currentDiff) * pitchMultiplier;
                             highRatioPitch = pitchCurve.Evaluate(highRpmDiff / currentDiff) * pitchMultiplier;
 
-                            source1.volume = 1f;
+                            source1.volume = lowRatioVolume;
                             source1.pitch = lowRatioPitch;
                             source0.volume = highRatioVolume;
                             source0.pitch = highRatioPitch;
@@ -127,7 +127,8 @@ public class Engine2 : MonoBehaviour
                             if ( ! soundsEven[i+1].clip.Equals(source0.clip))
                             {
                                 source0.Stop();
-                                AudioSource.PlayClipAtPoint(soundsEven[i+1].clip, transform.position);
+                                source0.clip = soundsEven[i+1].clip;
+                                source0.Play();
                             }
                             Debug.Log("HighVolume: " + highRatioVolume + ", LowVolume: " + lowRatioVolume);
                         }
@@ -151,7 +152,8 @@ public class Engine2 : MonoBehaviour
                             if ( ! soundsOdd[i].clip.Equals(source1.clip))
                             {
                                 source1.Stop();
-                                AudioSource.PlayClipAtPoint(soundsOdd[i].clip, transform.position);
+                                source1.clip = soundsOdd[i].clip;
+                                source1.Play();
                             }
                             
                             Debug.Log("HighVolume: " + highRatioVolume + ", LowVolume: " + lowRatioVolume);

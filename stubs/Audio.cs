@@ -42,17 +42,5 @@ namespace UnityEngine
         {
             Play();
         }
-
-        /// <summary>
-        /// Plays the clip on a new object, "One shot audio", at that point.
-        /// </summary>
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
-        {
-            GameObject gameObject = new GameObject("One shot audio");
-            gameObject.transform.position = position;
-            AudioSource source = gameObject.AddComponent<AudioSource>();
-            source.clip = clip;
-            source.Play();
-        }
     }
 }

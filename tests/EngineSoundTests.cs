@@ -115,7 +115,9 @@ public class EngineSoundTests : SceneTest
         Assert.True(engine.source1.isPlaying);
         Assert.True(engine.source1.time < 0.05f);
 
-        Run(5000f, 1);
+        Run(5000f, 5);
+        Assert.True(engine.source1.time > 0.35f);
+
         Run(3000f, 1);
         Assert.True(engine.source2.isPlaying);
     }
@@ -130,18 +132,18 @@ public class EngineSoundTests : SceneTest
         engine.volumeCurve = volumeCurve;
         engine.pitchCurve = pitchCurve;
 
-        Run(1250f, 1);
+        Run(1250f, 5);
         Assert.Equal(0.75f, engine.source0.volume, 3);
         Assert.Equal(0.25f, engine.source1.volume, 3);
-        GameObject oneShot = GameObject.Find("One shot audio");
-        Assert.Equal("2000", oneShot.audio.clip.name);
-        UnityEngine.Object.Destroy(oneShot);
+        Assert.Equal("2000", engine.source1.clip.name);
+        Assert.True(engine.source1.time > 0.35f);
 
-        Run(2750f, 1);
+        Run(2750f, 5);
         Assert.Equal(0.75f, engine.source0.volume, 3);
-        Assert.Equal(1f, engine.source1.volume, 3);
+        Assert.Equal(0.25f, engine.source1.volume, 3);
         Assert.Equal(1.375f * 0.6f, engine.source1.pitch, 3);
-        Assert.Equal("3000", GameObject.Find("One shot audio").audio.clip.name);
+        Assert.Equal("3000", engine.source0.clip.name);
+        Assert.True(engine.source0.time > 0.35f);
     }
 
     [Theory]
