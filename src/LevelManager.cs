@@ -154,12 +154,12 @@ public static class LevelManager
 	}
 
 	/// <summary>
-	/// True means the race can be played, even though the local variable is called isLocked. A
-	/// track is open when its number is no higher than the stored count.
+	/// True means the race can be played. A track is open when its number is no higher than the
+	/// stored count.
 	/// </summary>
 	public static bool IsLevelUnlocked()
 	{
-		bool isLocked = false;
+		bool isUnlocked = false;
 
 		int levelUnlocked = 0;
 		
@@ -201,28 +201,28 @@ public static class LevelManager
 				{
 				case 1:
 					if(4 <= levelUnlocked)
-						isLocked = true;
+						isUnlocked = true;
 					break;
 				case 2:
 					if(5 <= levelUnlocked)
-						isLocked = true;
+						isUnlocked = true;
 					break;
 				case 3:
 					if(6 <= levelUnlocked)
-						isLocked = true;
+						isUnlocked = true;
 					break;
 				default:
-					isLocked = true;
+					isUnlocked = true;
 					break;
 				}
 			}
 			else
 			{
 				// other cases
-				isLocked = true;
+				isUnlocked = true;
 			}
 		}
 		
-		return isLocked;
+		return isUnlocked;
 	}
 }
