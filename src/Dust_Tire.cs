@@ -196,8 +196,8 @@ public class Dust_Tire : MonoBehaviour
 
         // Below 0.02 (about 0.7 rad/s) the flags stay false, so all sounds and particles switch
         // off for a near-still wheel.
-        float a = (rigidbody.angularVelocity.magnitude / 35f);
-        if (a > 0.02f)
+        float spinSpeed = (rigidbody.angularVelocity.magnitude / 35f);
+        if (spinSpeed > 0.02f)
         {
             particleDust.enableEmission = true;
             if (onRock)

@@ -201,8 +201,8 @@ public static class GameManager
 			string[] parsedName = trackName.Split('_');
 			// strip off the race number at the end and add at the beginning
 			int raceNumber;
-			bool isTrackName = Int32.TryParse(parsedName[parsedName.Length-1], out raceNumber);
-			if (isTrackName)
+			bool hasRaceNumber = Int32.TryParse(parsedName[parsedName.Length-1], out raceNumber);
+			if (hasRaceNumber)
 			{
 				trackName = raceNumber + "_-_";
 				int i = 0;
